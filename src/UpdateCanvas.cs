@@ -51,23 +51,28 @@ public class UpdateCanvas : MonoBehaviour
     }
 
     /// <summary>
-    /// These handlers are meant to be wired to panel buttons; at present each one only logs.
+    /// These handlers are wired to panel buttons; each spends its upgrade's base costs through
+    /// GameManager, which raises the level only when all of them are met.
     /// </summary>
     public void UpdateEnergyShield()
     {
         Debug.Log("Update Energy Shield");
+        GameManager.Instance.UpgradeShield(upgradeSettingsSO.energyShieldBaseCost_RED, upgradeSettingsSO.energyShieldBaseCost_BLUE, upgradeSettingsSO.energyShieldBaseCost_GREEN, upgradeSettingsSO.energyShieldBaseCost_GOLDEN, upgradeSettingsSO.energyShieldBaseCost_MUTAGEN);
     }
     public void UpgradeArmour()
     {
         Debug.Log("Upgrade Armour");
+        GameManager.Instance.UpgradeArmour(upgradeSettingsSO.armourBaseCost_RED, upgradeSettingsSO.armourBaseCost_BLUE, upgradeSettingsSO.armourBaseCost_GREEN, upgradeSettingsSO.armourBaseCost_GOLDEN, upgradeSettingsSO.armourBaseCost_MUTAGEN);
     }
     public void UpgradeSpeed()
     {
         Debug.Log("Upgrade Speed");
+        GameManager.Instance.UpgradeSpeed(upgradeSettingsSO.speedBaseCost_RED, upgradeSettingsSO.speedBaseCost_BLUE, upgradeSettingsSO.speedBaseCost_GREEN, upgradeSettingsSO.speedBaseCost_GOLDEN, upgradeSettingsSO.speedBaseCost_MUTAGEN);
     }
     public void UpgradeEyeLaser()
     {
         Debug.Log("Upgrade Eye Laser");
+        GameManager.Instance.UpgradeLaser(upgradeSettingsSO.eyeLaserBaseCost_RED, upgradeSettingsSO.eyeLaserBaseCost_BLUE, upgradeSettingsSO.eyeLaserBaseCost_GREEN, upgradeSettingsSO.eyeLaserBaseCost_GOLDEN, upgradeSettingsSO.eyeLaserBaseCost_MUTAGEN);
     }
     public void CloseCanvas()
     {
