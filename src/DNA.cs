@@ -418,10 +418,9 @@ public class DNA : MonoBehaviour
     /// </summary>
     void DeleteNucleotide(int nNumber, Nucleotide.NucleotideType nucleotideType)
     {
-        // Count-1 matches the last index only while no units have been removed, because keys keep
-        // their gaps. The end unit has no right neighbour, so the neighbour check and shift are
-        // skipped.
-        if (nNumber == _dnaSequence.Count - 1) //последний нуклеотид)
+        // Keys keep their spawn indices, so the highest remaining key is the end unit. It has no
+        // right neighbour, so the neighbour check and shift are skipped.
+        if (nNumber == _dnaSequence.Keys.Max()) //последний нуклеотид)
         {
             Debug.Log("LAST NUCLEOTIDE");
             _dnaSequence.Remove(nNumber);
@@ -488,9 +487,8 @@ public class DNA : MonoBehaviour
         do
         {
             rightNucleotideNumber++;
-            // Keys never exceed the original length minus one, so a search that passes Count will
-            // miss every time until the return.
-            if (rightNucleotideNumber > _dnaSequence.Count)
+            // The search gives up past the highest remaining key.
+            if (rightNucleotideNumber > _dnaSequence.Keys.Max())
             {
                 Debug.LogWarning("No valid nucleotide found to the right!");
                 return;
