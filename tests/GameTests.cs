@@ -211,8 +211,13 @@ public class GameTests
         Assert.True(shots.Count > 10);
         Assert.Contains(25, gaps);
         Assert.Contains(gaps, gap => gap >= 75);
-        Assert.Equal(10, Enumerable.Range(0, tank.transform.childCount).Count(i => tank.transform.GetChild(i).name == "Tank Shell(Clone)"));
+        int Pooled(Transform shooter, string bullet) => Enumerable.Range(0, shooter.childCount).Count(i => shooter.GetChild(i).name == bullet);
+        Assert.Equal(10, Pooled(turret, "Bullet(Clone)"));
+        Assert.Equal(10, Pooled(tank.transform, "Tank Shell(Clone)"));
         Assert.True(Active("Shell Explosion(Clone)"));
+        var tankTurret = tank.transform.GetChild(0);
+        toGooose = Object.FindFirstObjectByType<GooooooseMove>().transform.position - tankTurret.position;
+        Assert.True(Vector3.Dot(tankTurret.forward, toGooose.normalized) > 0.99f);
 
         foreach (var target in new[] { turret.position, tank.transform.position })
         {
