@@ -23,6 +23,9 @@ namespace UnityEngine
         /// <summary>Every object of the running scene, each parent before its children, in creation order.</summary>
         public static IEnumerable<GameObject> All() => roots.ToList().SelectMany(Tree);
 
+        /// <summary>The components of type T on the running scene's active objects.</summary>
+        internal static IEnumerable<T> Active<T>() => All().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<T>());
+
         static IEnumerable<GameObject> Tree(GameObject go) => go.transform.children.ToList().SelectMany(c => Tree(c.gameObject)).Prepend(go);
 
         static bool Running(Component c) => !c.destroyed && c.gameObject.activeInHierarchy && (c is not Behaviour b || b.enabled);
@@ -30,7 +33,7 @@ namespace UnityEngine
         public static void Frame()
         {
             Time.Advance();
-            var live = All().Where(g => g.activeInHierarchy).SelectMany(g => g.components.ToList()).ToList();
+            var live = Active<Component>().ToList();
             foreach (var c in live)
                 if (c.awoken && !c.started && Running(c)) { c.started = true; Send(c, "Start"); }
             foreach (var c in live)
@@ -97,7 +100,7 @@ namespace UnityEngine
 
         static void Triggers()
         {
-            var colliders = All().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<SphereCollider>()).ToList();
+            var colliders = Active<SphereCollider>().ToList();
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)

@@ -32,8 +32,7 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object => Engine.Clone(original, parent, null, null);
 
-        public static T FindFirstObjectByType<T>() where T : Object =>
-            Engine.All().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().FirstOrDefault();
+        public static T FindFirstObjectByType<T>() where T : Object => Engine.Active<T>().FirstOrDefault();
     }
 
     public sealed class GameObject : Object

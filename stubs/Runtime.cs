@@ -124,7 +124,7 @@ namespace UnityEngine
         {
             hitInfo = default;
             float nearest = float.PositiveInfinity;
-            foreach (var c in Engine.All().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<SphereCollider>()))
+            foreach (var c in Engine.Active<SphereCollider>())
             {
                 Vector3 toOrigin = ray.origin - c.transform.position;
                 float b = Vector3.Dot(toOrigin, ray.direction), disc = b * b - toOrigin.sqrMagnitude + c.radius * c.radius;
