@@ -37,9 +37,8 @@ public class GameManager : MonoBehaviour
         // to slot 0 before loading it. The saved totals are reset every time this runs.
         if (isNewGame)
         {
-            // The parameterless constructor leaves every field at 0, including miniDNAAvailable,
-            // unlike the slot constructor, which sets it to 3.
-            NucleotidesData nucleotidesData = new NucleotidesData();
+            // The slot constructor gives a new game its starting values, with three mini DNA.
+            NucleotidesData nucleotidesData = new NucleotidesData(0);
             SaveData(nucleotidesData, 0);
             isNewGame = false;
         }
@@ -144,8 +143,7 @@ public class GameManager : MonoBehaviour
                 return new NucleotidesData();
             }
 
-            // The setters are private, and Newtonsoft uses only public setters unless told
-            // otherwise, so loaded values may stay at 0.
+            // The setters are private; [JsonProperty] on NucleotidesData's properties lets Newtonsoft use them.
             NucleotidesData saveData = JsonConvert.DeserializeObject<NucleotidesData>(json);
             if (saveData == null)
             {
@@ -204,17 +202,17 @@ public class GameManager : MonoBehaviour
 [System.Serializable]
 public class NucleotidesData
 {
-    public int miniDNAAvailable { get; private set; }
-    public int currentCount_RED { get; private set; }
-    public int currentCount_BLUE { get; private set; }
-    public int currentCount_GREEN { get; private set; }
-    public int currentCount_GOLDEN { get; private set; }
-    public int currentCount_MUTAGEN { get; private set; }
+    [JsonProperty] public int miniDNAAvailable { get; private set; }
+    [JsonProperty] public int currentCount_RED { get; private set; }
+    [JsonProperty] public int currentCount_BLUE { get; private set; }
+    [JsonProperty] public int currentCount_GREEN { get; private set; }
+    [JsonProperty] public int currentCount_GOLDEN { get; private set; }
+    [JsonProperty] public int currentCount_MUTAGEN { get; private set; }
 
-    public int energyShieldLevel { get; private set; }
-    public int armourLevel { get; private set; }
-    public int speedLevel { get; private set; }
-    public int eyeLaserLevel { get; private set; }
+    [JsonProperty] public int energyShieldLevel { get; private set; }
+    [JsonProperty] public int armourLevel { get; private set; }
+    [JsonProperty] public int speedLevel { get; private set; }
+    [JsonProperty] public int eyeLaserLevel { get; private set; }
 
     public NucleotidesData(int saveSlot)
     {

@@ -41,8 +41,9 @@ public class GameTests
         Start();
         var saved = JObject.Parse(File.ReadAllText(Path.Combine(Application.persistentDataPath, "0")));
         Assert.Equal(10, saved.Properties().Count());
-        Assert.All(saved.Properties(), p => Assert.Equal(0, (int)p.Value));
-        Assert.Equal(0, Data.currentCount_MUTAGEN + Data.miniDNAAvailable + Data.energyShieldLevel);
+        Assert.All(saved.Properties(), p => Assert.Equal(p.Name == "miniDNAAvailable" ? 3 : 0, (int)p.Value));
+        Assert.Equal(3, Data.miniDNAAvailable);
+        Assert.Equal(0, Data.currentCount_MUTAGEN + Data.energyShieldLevel);
     }
 
     [Fact]
