@@ -498,6 +498,9 @@ public class DNA : MonoBehaviour
         while (isRightRight == false);
         #endregion
 
+        // Running shifts are finished first, so gaps are measured and units moved from where they come to rest.
+        DOTween.CompleteAll();
+
         if (_dnaSequence[leftNucleotideNumber].GetComponent<Nucleotide>().nType == _dnaSequence[rightNucleotideNumber].GetComponent<Nucleotide>().nType)
         {
             UpdateCanvasVisual();

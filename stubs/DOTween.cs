@@ -92,6 +92,18 @@ namespace DG.Tweening
             tweens.RemoveAll(t => t.killed);
         }
 
+        /// <summary>Sends every tween to its end and kills it; tweens that loop for ever are left running.</summary>
+        public static int CompleteAll()
+        {
+            var finite = tweens.Where(t => !t.killed && t.loops >= 0 && !(t.target is not null && t.target == null)).ToList();
+            foreach (var tween in finite)
+            {
+                tween.apply(1, tween.loops - 1);
+                tween.killed = true;
+            }
+            return finite.Count;
+        }
+
         internal static void KillAll() => tweens.Clear();
     }
 

@@ -39,11 +39,25 @@ public class RulesTests
     public void MatchingNeighboursOverAWideGapRaiseCutsAndCloseIt()
     {
         var host = Dna(RedOnly);
-        host.Run(Cut(5));
-        Assert.Contains("SetFill(int currentValue 4)", host.Run(Cut(6)));
+        Unit(4).nType = Nucleotide.NucleotideType.Blue;
+        Assert.Contains("SetFill(int currentValue 2)", host.Run(Cut(5)));
+        Assert.Contains("SetFill(int currentValue 3)", host.Run(Point(4), "down", "wait 2.1", "up"));
         host.Run("wait 1.2");
+        Assert.Equal(4, Unit(6).transform.localPosition.z, 3);
         Assert.Equal(5, Unit(7).transform.localPosition.z, 3);
-        Assert.Equal(6, Unit(8).transform.localPosition.z, 3);
+    }
+
+    [Fact]
+    public void CutsWithinAShiftAreMeasuredAndMovedFromWhereUnitsComeToRest()
+    {
+        var host = Dna(RedOnly);
+        host.Run(Cut(5));
+        host.Run("wait 0.3");
+        Assert.DoesNotContain("SetFill", host.Run(Cut(6)));
+        host.Run("wait 0.3");
+        host.Run(Cut(10));
+        host.Run("wait 1.2");
+        Assert.Equal(new[] { 4f, 5, 6, 7, 8, 16 }, new[] { 4, 7, 8, 9, 11, 19 }.Select(id => MathF.Round(Unit(id).transform.localPosition.z, 3)));
     }
 
     [Fact]
