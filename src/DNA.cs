@@ -518,7 +518,7 @@ public class DNA : MonoBehaviour
             // removed between these neighbours.
             if (distance.z > 1f)
             {
-                dnaStability += 30f;
+                dnaStability = Mathf.Clamp(dnaStability + 30f, 0f, 100f);
 
                 cutsCountCurrent++;
                 SetFill(cutsCountCurrent);
