@@ -504,11 +504,6 @@ public class DNA : MonoBehaviour
         if (_dnaSequence[leftNucleotideNumber].GetComponent<Nucleotide>().nType == _dnaSequence[rightNucleotideNumber].GetComponent<Nucleotide>().nType)
         {
             UpdateCanvasVisual();
-            //стабильность
-            if (dnaStability >= 100f)
-            {
-                dnaStability = 100f;
-            }
 
             // The gap is measured in local Z and reduced by one unit of spacing. For example,
             // neighbours at z 2 and z 5 give a gap of 2.
@@ -518,7 +513,12 @@ public class DNA : MonoBehaviour
             // removed between these neighbours.
             if (distance.z > 1f)
             {
-                dnaStability = Mathf.Clamp(dnaStability + 30f, 0f, 100f);
+                dnaStability += 30f;
+                //стабильность
+                if (dnaStability >= 100f)
+                {
+                    dnaStability = 100f;
+                }
 
                 cutsCountCurrent++;
                 SetFill(cutsCountCurrent);
