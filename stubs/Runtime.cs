@@ -43,7 +43,7 @@ namespace UnityEngine
         public static void Quit() => quitting?.Invoke();
     }
 
-    public enum KeyCode { Escape, E, Q, A, D, LeftArrow, RightArrow }
+    public enum KeyCode { Escape, E, Q, A, D }
 
     public static class Input
     {
@@ -65,11 +65,11 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int index) => index == 0 && button && !buttonBefore;
         public static bool GetMouseButtonUp(int index) => index == 0 && !button && buttonBefore;
 
-        /// <summary>Unsmoothed: D or the right arrow give 1, A or the left arrow -1.</summary>
+        /// <summary>Unsmoothed: D gives 1, A -1.</summary>
         public static float GetAxis(string axisName)
         {
             if (axisName != "Horizontal") throw new ArgumentException($"Input axis {axisName} is not set up");
-            return (GetKey(KeyCode.D) || GetKey(KeyCode.RightArrow) ? 1 : 0) - (GetKey(KeyCode.A) || GetKey(KeyCode.LeftArrow) ? 1 : 0);
+            return (GetKey(KeyCode.D) ? 1 : 0) - (GetKey(KeyCode.A) ? 1 : 0);
         }
 
         internal static void EndFrame()
@@ -170,11 +170,8 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        public string playing { get; private set; }
-
         public void Play(string stateName)
         {
-            playing = stateName;
             Console.WriteLine($"[animator] {name} plays {stateName}");
         }
     }
