@@ -98,7 +98,7 @@ public class DNA : MonoBehaviour
     List<GameObject> nucleotidesLowerBoxList = new List<GameObject>();
     int _lowerBoxCapacity = 7;
     int currentLowerBoxCount = 0;
-    Nucleotide.NucleotideType currenLowerBoxType = Nucleotide.NucleotideType.Empty;
+    Nucleotide.NucleotideType currentLowerBoxType = Nucleotide.NucleotideType.Empty;
     #endregion
 
     private void Start()
@@ -162,23 +162,23 @@ public class DNA : MonoBehaviour
             Quaternion spawnRotation = startRotation * visibleRotation;
 
             //случайны нуклеотид
-            GameObject nukleotidePrefab = selector.GetRandomItem();
+            GameObject nucleotidePrefab = selector.GetRandomItem();
 
             // Counts broken units at generation time; DeleteNucleotide decrements this as they are
             // removed, so it tracks how many broken units remain in the strand.
-            if(nukleotidePrefab.GetComponent<Nucleotide>().nType == Nucleotide.NucleotideType.Broken)
+            if(nucleotidePrefab.GetComponent<Nucleotide>().nType == Nucleotide.NucleotideType.Broken)
             {
                 brokenNucleotideCount++;
             }
 
             // This writes the index into the prefab asset itself, before instantiation; the
             // instance gets its own SetID call below.
-            nukleotidePrefab.gameObject.GetComponent<Nucleotide>().SetID(i);
+            nucleotidePrefab.gameObject.GetComponent<Nucleotide>().SetID(i);
 
 
 
             //спавн нуклеотида
-            GameObject nucleotide = Instantiate(nukleotidePrefab, position, spawnRotation, transform);
+            GameObject nucleotide = Instantiate(nucleotidePrefab, position, spawnRotation, transform);
             nucleotide.GetComponent<Nucleotide>().SetID(i);
             // Keys are spawn indices 0..dnaLenght-1 and are never renumbered, so after removals
             // the keys have gaps and Count no longer equals the highest index plus one.
@@ -227,9 +227,9 @@ public class DNA : MonoBehaviour
                     return;
                 }
 
-                if (currenLowerBoxType == Nucleotide.NucleotideType.Empty || nucleotide.nType == currenLowerBoxType)
+                if (currentLowerBoxType == Nucleotide.NucleotideType.Empty || nucleotide.nType == currentLowerBoxType)
                 {
-                    currenLowerBoxType = nucleotide.nType;
+                    currentLowerBoxType = nucleotide.nType;
                     Nucleotide nucl = hit.collider.gameObject.GetComponent<Nucleotide>();
                     // Removes 100 HP at once so the unit is destroyed by its own HP logic instead
                     // of by a direct Destroy here.
@@ -255,17 +255,17 @@ public class DNA : MonoBehaviour
                             Destroy(item);
                         }
 
-                        if(currenLowerBoxType == Nucleotide.NucleotideType.Red)
+                        if(currentLowerBoxType == Nucleotide.NucleotideType.Red)
                         {
                             GameManager.Instance.ReceiveResources(1, 0, 0, 0, 0);
                             Debug.Log("ReceiveResources NucleotideType.Red");
                         }
-                        if (currenLowerBoxType == Nucleotide.NucleotideType.Blue)
+                        if (currentLowerBoxType == Nucleotide.NucleotideType.Blue)
                         {
                             GameManager.Instance.ReceiveResources(0, 1, 0, 0, 0);
                             Debug.Log("ReceiveResources NucleotideType.Blue");
                         }
-                        if (currenLowerBoxType == Nucleotide.NucleotideType.Green)
+                        if (currentLowerBoxType == Nucleotide.NucleotideType.Green)
                         {
                             GameManager.Instance.ReceiveResources(0, 0, 1, 0, 0);
                             Debug.Log("ReceiveResources NucleotideType.Green");
@@ -273,7 +273,7 @@ public class DNA : MonoBehaviour
 
                         // The type resets only after the tray is emptied, so the next pick can
                         // start a new colour.
-                        currenLowerBoxType = Nucleotide.NucleotideType.Empty;
+                        currentLowerBoxType = Nucleotide.NucleotideType.Empty;
                         nucleotidesLowerBoxList.Clear();
                     }
 
@@ -315,7 +315,7 @@ public class DNA : MonoBehaviour
             Destroy(item);
         }
 
-        currenLowerBoxType = Nucleotide.NucleotideType.Empty;
+        currentLowerBoxType = Nucleotide.NucleotideType.Empty;
     }
 
     /// <summary>
@@ -468,7 +468,7 @@ public class DNA : MonoBehaviour
     {
         #region поиск левого рядовового нуклеотида
         int leftNucleotideNumber = nNumber;
-        bool isLeftNucleotideRight = false;
+        bool isLeftNucleotideFound = false;
         do
         {
             leftNucleotideNumber--;
@@ -477,13 +477,13 @@ public class DNA : MonoBehaviour
                 Debug.LogWarning("No valid nucleotide found to the left!");
                 return;
             }
-            isLeftNucleotideRight = IsNucleotideExist(leftNucleotideNumber);
+            isLeftNucleotideFound = IsNucleotideExist(leftNucleotideNumber);
         }
-        while (isLeftNucleotideRight == false);
+        while (isLeftNucleotideFound == false);
         #endregion
         #region поиск правого рядовового нуклеотида
         int rightNucleotideNumber = nNumber;
-        bool isRightRight = false;
+        bool isRightNucleotideFound = false;
         do
         {
             rightNucleotideNumber++;
@@ -493,9 +493,9 @@ public class DNA : MonoBehaviour
                 Debug.LogWarning("No valid nucleotide found to the right!");
                 return;
             }
-            isRightRight = IsNucleotideExist(rightNucleotideNumber);
+            isRightNucleotideFound = IsNucleotideExist(rightNucleotideNumber);
         }
-        while (isRightRight == false);
+        while (isRightNucleotideFound == false);
         #endregion
 
         // Running shifts are finished first, so gaps are measured and units moved from where they come to rest.

@@ -23,9 +23,9 @@ public class LowerBox : MonoBehaviour
     {
         // The slot index equals the count already placed, so positions must have at least as many
         // entries as nucleotides that can arrive.
-        GameObject _NulecotideInBox = Instantiate(_loverBoxNukleotide, positions[nucleotidesList.Count].position, Quaternion.identity, transform);
-        nucleotidesList.Add(_NulecotideInBox);
-        _NulecotideInBox.GetComponent<LowerBoxNucleotide>().UpdateVisual(nucleotideType);
+        GameObject nucleotideInBox = Instantiate(_loverBoxNukleotide, positions[nucleotidesList.Count].position, Quaternion.identity, transform);
+        nucleotidesList.Add(nucleotideInBox);
+        nucleotideInBox.GetComponent<LowerBoxNucleotide>().UpdateVisual(nucleotideType);
     }
     void GetNucleotide()
     {
