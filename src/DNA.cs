@@ -230,14 +230,13 @@ public class DNA : MonoBehaviour
                 if (currentLowerBoxType == Nucleotide.NucleotideType.Empty || nucleotide.nType == currentLowerBoxType)
                 {
                     currentLowerBoxType = nucleotide.nType;
-                    Nucleotide nucl = hit.collider.gameObject.GetComponent<Nucleotide>();
                     // Removes 100 HP at once so the unit is destroyed by its own HP logic instead
                     // of by a direct Destroy here.
-                    nucl.HP -= 100;//удаление нуклеотида
+                    nucleotide.HP -= 100;//удаление нуклеотида
 
                     //спавн нуклеотида
                     GameObject nucleotideSpawn = Instantiate(_loverBoxNukleotide, positions[nucleotidesLowerBoxList.Count].position, Quaternion.identity);
-                    nucleotideSpawn.GetComponent<LowerBoxNucleotide>().UpdateVisual(nucl.nType);
+                    nucleotideSpawn.GetComponent<LowerBoxNucleotide>().UpdateVisual(nucleotide.nType);
 
                     //добавление в список
                     nucleotidesLowerBoxList.Add(nucleotideSpawn);
@@ -277,7 +276,7 @@ public class DNA : MonoBehaviour
                         nucleotidesLowerBoxList.Clear();
                     }
 
-                    Debug.Log(nucl);
+                    Debug.Log(nucleotide);
                 }
             }
         }
@@ -577,7 +576,7 @@ public class DNA : MonoBehaviour
 
     bool IsNucleotideExist(int nNumber)
     {
-        return _dnaSequence.TryGetValue(nNumber, out GameObject nucleotide);
+        return _dnaSequence.ContainsKey(nNumber);
     }
 
     /// <summary>
