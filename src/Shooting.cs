@@ -169,8 +169,8 @@ public class Shooting : MonoBehaviour
         {
             // Volume lands between 0.7 and 1 times the multiplier. A multiplier of 0.5 gives 0.35
             // to 0.5.
-            float randomVolume = Random.Range(0.7f, 1f) * volumeMultiplier;
-            audioSource.volume = randomVolume;
+            float randomVol = Random.Range(0.7f, 1f) * volumeMultiplier;
+            audioSource.volume = randomVol;
         }
         else
         {

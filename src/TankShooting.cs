@@ -163,8 +163,8 @@ public class TankShooting : MonoBehaviour
         // Настройка громкости
         if (randomVolume)
         {
-            float randomVolume = Random.Range(0.7f, 1f) * volumeMultiplier;
-            audioSource.volume = randomVolume;
+            float randomVol = Random.Range(0.7f, 1f) * volumeMultiplier;
+            audioSource.volume = randomVol;
         }
         else
         {
