@@ -10,8 +10,8 @@ public class RotorRotation : MonoBehaviour
     public GameObject TopRotor;
     public float rotationSpeed;
 
-    Vector3 rotationX = new Vector3(1, 0, 0);
-    Vector3 rotationY = new Vector3(0, 1, 0);
+    Vector3 rotationX = Vector3.right;
+    Vector3 rotationY = Vector3.up;
 
     void Update()
     {
