@@ -26,6 +26,9 @@ namespace DG.Tweening
         internal Action<float, int> apply;
         internal bool killed;
 
+        /// <summary>The tween had a target and it was destroyed.</summary>
+        internal bool targetDestroyed => target is not null && target == null;
+
         /// <summary>Stops the tween where it is.</summary>
         public void Kill() => killed = true;
 
@@ -87,7 +90,7 @@ namespace DG.Tweening
         internal static void Step(float deltaTime)
         {
             foreach (var tween in tweens.ToList())
-                if (tween.target is not null && tween.target == null) tween.killed = true;
+                if (tween.targetDestroyed) tween.killed = true;
                 else if (!tween.killed) tween.Step(deltaTime);
             tweens.RemoveAll(t => t.killed);
         }
@@ -95,7 +98,7 @@ namespace DG.Tweening
         /// <summary>Sends every tween to its end and kills it; tweens that loop for ever are left running.</summary>
         public static int CompleteAll()
         {
-            var finite = tweens.Where(t => !t.killed && t.loops >= 0 && !(t.target is not null && t.target == null)).ToList();
+            var finite = tweens.Where(t => !t.killed && t.loops >= 0 && !t.targetDestroyed).ToList();
             foreach (var tween in finite)
             {
                 tween.apply(1, tween.loops - 1);
